@@ -1,0 +1,17 @@
+using System;
+using FullInspector;
+using FullSerializer;
+using UnityEngine;
+
+#pragma warning disable 1591
+
+namespace FullInspector.Samples.DatabaseEditor {
+    [FlagsAttribute]
+    public enum EventMask {
+        EventA,
+        EventB,
+        EventC
+    }
+}
+
+#pragma warning restore 1591

@@ -1,0 +1,5 @@
+namespace FullInspector {
+    public struct fiGraphMetadataChild {
+        public fiGraphMetadata Metadata;
+    }
+}
