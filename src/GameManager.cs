@@ -85,6 +85,8 @@ public class GameManager : MonoBehaviour
 			GameItem _currentGameItem = _child.GetComponent<GameItem>();
 
 			_child.parent = _gameItemsGrid.transform;
+			// Matched cards were hidden when they reached the bin, so they are shown again.
+			_child.gameObject.SetActive(true);
 			_currentGameItem.PlayTweenScaleReverse();
 			_child.transform.localScale = new Vector3(1, 1, 1);
 		}

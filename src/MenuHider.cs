@@ -2,14 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using CelebrityFramework.BaseClasses;
 
-public delegate void OnFinishedHiding();
-
-public delegate void OnFinishedShowing();
-
-public delegate void OnStartedHiding();
-
-public delegate void OnStartedShowing();
-
 public class MenuHider : Singleton<MenuHider> {
 	
 	//################################################## PRIVATE CONSTS

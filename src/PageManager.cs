@@ -2,15 +2,10 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using CelebrityFramework.Utilities;
-using CelebrityFramework.BaseClasses.Rss;
+using static CelebrityFramework.BaseClasses.Rss;
 using CelebrityFramework.BaseClasses;
 using CelebrityFramework.NGUIExtensions;
 using com.shephertz.app42.paas.sdk.csharp;
-using com.shephertz.app42.paas.sdk.csharp.user;
-using com.shephertz.app42.paas.sdk.csharp.email;
-using com.shephertz.app42.paas.sdk.csharp.push;
-using com.shephertz.app42.paas.sdk.csharp.upload;
-using com.shephertz.app42.paas.sdk.csharp.game;
 
 /// <summary>
 /// Singleton that creates every page prefab under Resources at _pagesLocation as a child of the UI

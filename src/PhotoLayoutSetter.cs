@@ -82,6 +82,8 @@ public class PhotoLayoutSetter : BaseBehavior<FullSerializerSerializer> {
 	}
 	
 	public void DisplayAlbums() {
+		// The tiles already shown are removed, so a rebuild does not stack new tiles over them.
+		GalleryPage.Instance.HideAllAlbums();
 		GalleryPage.Instance.ShowAllAlbums();
 		InitializeAndAnimate();
 		// GalleryPage keeps InitializeAndAnimate so it can rebuild the grid later.
@@ -233,7 +235,11 @@ public class PhotoLayoutSetter : BaseBehavior<FullSerializerSerializer> {
 	 * Saves the downloaded data to the gallery folder
 	 */
 	private void SaveFile(WWW file, Photo downloadedFile, string albumName) {
-		// Counts saved files. When the last queued file arrives, it clears the downloading flag,
+		FileStream fileStream = new FileStream(SavePath(downloadedFile, albumName), FileMode.Create, FileAccess.ReadWrite);
+		fileStream.Write(file.bytes, 0, file.bytes.Length);
+		fileStream.Close();
+		
+		// Counts saved files. When the last queued file is written, it clears the downloading flag,
 		// rebuilds the albums and plays the status tween.
 		if(finishedDownloads < FilesToDownload.Count - 1) {
 			finishedDownloads++;
@@ -243,10 +249,6 @@ public class PhotoLayoutSetter : BaseBehavior<FullSerializerSerializer> {
 			DisplayAlbums();
 			PlayTweenStatus(false);
 		}
-		
-		FileStream fileStream = new FileStream(SavePath(downloadedFile, albumName), FileMode.Create, FileAccess.ReadWrite);
-		fileStream.Write(file.bytes, 0, file.bytes.Length);
-		fileStream.Close();
 	}
 	
 	private bool IsFileExists(Photo file, string albumName) {

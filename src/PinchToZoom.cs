@@ -7,6 +7,7 @@ using CelebrityFramework.BaseClasses;
 public class PinchToZoom : MonoBehaviour {
 	
 	private Transform _myTrans;
+	private Transform _thumbnailPhotosParent;
 	
 	private float _minScale = 1.0f;
 	
@@ -88,13 +89,16 @@ public class PinchToZoom : MonoBehaviour {
 	
 	public void TweenPhotoTransform() {
 		Transform parent = GameObject.FindGameObjectWithTag("ThumbnailPhotoPreview").transform;
-		_myTrans = transform.parent;
+		// The thumbnails' parent is saved once, on the first zoom frame, and kept apart from _myTrans,
+		// which Update scales.
+		if(transform.parent == parent) return;
+		_thumbnailPhotosParent = transform.parent;
 		transform.parent = parent;
 	}
 	
 	private void TweenPhotoTransformBack() {
 		Transform parent = GameObject.FindGameObjectWithTag("ThumbnailPhotosParent").transform;
-		transform.parent = _myTrans;
+		transform.parent = _thumbnailPhotosParent;
 	}
 
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using FullInspector;
-using CelebrityFramework.BaseClasses.Rss;
+using static CelebrityFramework.BaseClasses.Rss;
 using CelebrityFramework.NGUIExtensions;
 using CelebrityFramework.Utilities;
 
@@ -78,18 +78,14 @@ public class RSSLayoutSetter : BaseBehavior {
 	
 	/// <summary>
 	/// The text is cut to leave room for the ellipsis. With maxDescriptionChar 180, a longer text
-	/// keeps 177 characters plus "...". A shorter text loses its last 3 characters, and text under
-	/// 3 characters makes Remove throw.
+	/// keeps 177 characters plus "...". A text within the maximum is shown whole.
 	/// </summary>
 	private string FormatDescription(string text) {
 		string descriptionText = text;
 		if(maxDescriptionChar < text.Length) {
 			descriptionText = descriptionText.Remove(maxDescriptionChar - DESCRIPTION_OFFSET);
-		} else {
-			descriptionText = descriptionText.Remove(text.Length - DESCRIPTION_OFFSET);
+			descriptionText += "...";
 		}
-		
-		descriptionText += "...";
 		
 		return descriptionText;
 	}

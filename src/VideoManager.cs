@@ -5,8 +5,7 @@ using System.Collections.Generic;
 using CelebrityFramework.BaseClasses;
 using com.shephertz.app42.paas.sdk.csharp;
 using com.shephertz.app42.paas.sdk.csharp.upload;
-using com.shephertz.app42.paas.sdk.csharp.talk;
-using CelebrityFramework.BaseClasses.Rss;
+using static CelebrityFramework.BaseClasses.Rss;
 
 /// <summary>
 /// Video section controller. It switches between the choice view, the online list and the local

@@ -78,8 +78,7 @@ namespace CelebrityFramework.BaseClasses
                     break;
                 }
 
-                // Skipped items still count toward the array size, so the trailing slots of
-                // Entries may be null.
+                // Items without child nodes are skipped, and Entries is trimmed to the entries read.
                 if (!xNode.HasChildNodes)
                 {
                     continue;
@@ -147,6 +146,7 @@ namespace CelebrityFramework.BaseClasses
                 entryCounter++;
             }       
             
+            System.Array.Resize(ref _entries, entryCounter);
             _initialized = true;
         }
 

@@ -5,7 +5,7 @@ namespace CelebrityFramework.BaseClasses
     /// <summary>
     /// Finds or creates the single T on first use, and a created object survives scene loads.
     /// </summary>
-    public class Singleton<T> : FullInspector.BaseBehavior<FullInspector.FullSerializerSerializer> where T : FullInspector.BaseBehavior<FullInspector.FullSerializerSerializer>
+    public partial class Singleton<T> : FullInspector.BaseBehavior<FullInspector.FullSerializerSerializer> where T : FullInspector.BaseBehavior<FullInspector.FullSerializerSerializer>
     {
         private static T _instance;
         private static object _lock = new object();

@@ -1,4 +1,4 @@
-using CelebrityFramework.BaseClasses.Rss;
+using static CelebrityFramework.BaseClasses.Rss;
 
 namespace CelebrityFramework.Utilities
 {
