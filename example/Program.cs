@@ -166,6 +166,8 @@ public static class Player
 				o.WriteLine("web view " + view.name + ": insets top " + view.insets.top + " bottom " + view.insets.bottom + " left " + view.insets.left + " right " + view.insets.right);
 		}
 		List<string> lines = new List<string>();
+		foreach (UIScrollBar bar in Object.FindObjectsOfType<UIScrollBar>())
+			lines.Add(PathOf(bar.transform) + " scroll bar value " + bar.value.ToString("0.##"));
 		foreach (UIWidget w in Object.FindObjectsOfType<UIWidget>())
 		{
 			float alpha = 1;
@@ -173,10 +175,13 @@ public static class Player
 				foreach (UIRect rect in t.GetComponents<UIRect>()) alpha *= rect.alpha;
 			string what = w is UILabel ? " \"" + ((UILabel)w).text + "\"" : w is UISprite ? " sprite " + ((UISprite)w).spriteName
 				: w is UITexture && ((UITexture)w).mainTexture != null ? " texture " + ((UITexture)w).mainTexture.name : string.Empty;
+			if (w.color.r != 1 || w.color.g != 1 || w.color.b != 1) what += string.Format(" colour {0:0.##},{1:0.##},{2:0.##}", w.color.r, w.color.g, w.color.b);
 			LoadWebPage link = w.GetComponent<LoadWebPage>();
 			if (link != null) what += " link " + link._targetPage;
 			Vector3 p = w.transform.localPosition;
-			lines.Add(PathOf(w.transform) + what + string.Format(" alpha {0:0.##} at ({1:0},{2:0}) scale {3:0.##}", alpha, p.x, p.y, w.transform.localScale.x));
+			Vector3 s = w.transform.localScale;
+			string scale = s.x == s.y ? s.x.ToString("0.##") : s.x.ToString("0.##") + "," + s.y.ToString("0.##");
+			lines.Add(PathOf(w.transform) + what + string.Format(" alpha {0:0.##} at ({1:0},{2:0}) scale ", alpha, p.x + 0f, p.y + 0f) + scale);
 		}
 		lines.Sort(StringComparer.Ordinal);
 		foreach (string l in lines) o.WriteLine("  " + l);

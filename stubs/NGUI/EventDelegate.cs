@@ -103,13 +103,29 @@ public class EventDelegate
 		if (_target == null || string.IsNullOrEmpty(_methodName)) return false;
 		Cache();
 		if (_method == null) return false;
-		ParameterInfo[] infos = _method.GetParameters();
-		object[] args = new object[infos.Length];
-		for (int i = 0; i < args.Length; i++)
-			args[i] = Convert(_parameters[i] != null ? _parameters[i].value : null, infos[i].ParameterType);
-		try { _method.Invoke(_method.IsStatic ? null : _target, args); }
+		object[] args = new object[_parameters.Length];
+		for (int i = 0; i < args.Length; i++) args[i] = _parameters[i] != null ? _parameters[i].value : null;
+		MethodInfo method = Fit(args);
+		ParameterInfo[] infos = method.GetParameters();
+		for (int i = 0; i < args.Length; i++) args[i] = Convert(args[i], infos[i].ParameterType);
+		try { method.Invoke(method.IsStatic ? null : _target, args); }
 		catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
 		return true;
+	}
+
+	// Of the overloads of the method, the one whose parameter types take the parameters' values.
+	MethodInfo Fit(object[] values)
+	{
+		for (System.Type t = _target.GetType(); t != null; t = t.BaseType)
+			foreach (MethodInfo m in t.GetMethods(AnyMember))
+			{
+				ParameterInfo[] p = m.GetParameters();
+				if (m.Name != _methodName || p.Length != values.Length) continue;
+				int i = 0;
+				while (i < p.Length && (values[i] == null || p[i].ParameterType.IsInstanceOfType(values[i]))) i++;
+				if (i == p.Length) return m;
+			}
+		return _method;
 	}
 
 	static object Convert(object v, System.Type type)

@@ -114,6 +114,7 @@ namespace CelebrityFramework.BaseClasses
                             if (newExactDate != null && newExactDate.StartsWith("<![CDATA["))
                             {
                                 newExactDate = newExactDate.Substring("<![CDATA[".Length);
+                                newExactDate = newExactDate.Replace("]]>", string.Empty);
                             }
                             break;
                         case "description":

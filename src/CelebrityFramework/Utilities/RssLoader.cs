@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.Xml;
 using UnityEngine;
@@ -54,7 +53,7 @@ namespace CelebrityFramework.Utilities
 		}
 
 		/// <summary>
-		/// The entries of the feed without the slots of skipped items; null (logged) for malformed XML.
+		/// The entries of the feed; null (logged) for malformed XML.
 		/// </summary>
 		private RssEntry[] Parse(string text)
 		{
@@ -74,7 +73,7 @@ namespace CelebrityFramework.Utilities
 				Debug.LogWarning("RssLoader: " + _feedUrl + " has no RSS items");
 				return new RssEntry[0];
 			}
-			return Array.FindAll(rss.Entries, entry => entry != null);
+			return rss.Entries;
 		}
 	}
 }
