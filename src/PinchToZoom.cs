@@ -23,6 +23,9 @@ public class PinchToZoom : MonoBehaviour {
 	
 	void Start() {
 		_myTrans = transform;
+		// The thumbnails' parent is kept apart from _myTrans, which Update scales, so the photo can
+		// return to its slot.
+		_thumbnailPhotosParent = transform.parent;
 		_origScale = _myTrans.localScale;
 	}
 	void Update () {
@@ -89,10 +92,6 @@ public class PinchToZoom : MonoBehaviour {
 	
 	public void TweenPhotoTransform() {
 		Transform parent = GameObject.FindGameObjectWithTag("ThumbnailPhotoPreview").transform;
-		// The thumbnails' parent is saved once, on the first zoom frame, and kept apart from _myTrans,
-		// which Update scales.
-		if(transform.parent == parent) return;
-		_thumbnailPhotosParent = transform.parent;
 		transform.parent = parent;
 	}
 	
