@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using CelebrityFramework.BaseClasses;
-using CelebrityFramework.NGUIExtensions.WebView;
 using Object = UnityEngine.Object;
 
 public static class Player
