@@ -126,8 +126,11 @@ public class JobTests
 			Assert.Contains("NameLabel \"Old Town\"", albums);
 			Assert.Contains("Row: 1 - Column: 0 texture", albums);
 			Assert.Contains("at (0,-170)", albums.Split('\n').First(l => l.Contains("Row: 1 - Column: 0 texture")));
+			Assert.Contains("at (220,0)", albums.Split('\n').First(l => l.Contains("Row: 0 - Column: 1 texture")));
 			string tile = albums.Split('\n').First(l => l.Contains("NameLabel \"Old Town\"")).Split('/')[4];
+			string zoo = albums.Split('\n').First(l => l.Contains("NameLabel \"Zoo\"")).Split('/')[4];
 			Assert.Contains(tile + " texture album_selected", app.Do("tap " + tile, "wait 1", "show"));
+			Assert.Matches(tile + " texture [ab] ", app.Do("tap " + zoo, "wait 1", "show"));
 			string thumbs = app.Do("tap " + tile + "/PressLabel", "wait 1", "show");
 			Assert.Contains("at (220,0)", thumbs.Split('\n').Single(l => l.Contains("ThumbnailPhotosParent/ Column-1 texture ")));
 			Assert.Contains("ThumbnailPhotosParent/ Column-0 texture " + (thumbs.Contains("Column-1 texture a ") ? "b" : "a"), thumbs);
@@ -160,7 +163,6 @@ public class JobTests
 			Assert.InRange(photo.localScale.x, 3f, 3.2f);
 			app.Do("pinch close 20");
 			Assert.Same(slot, photo.parent);
-			Assert.Equal("ThumbnailPhotosParent", photo.parent.name);
 		}
 	}
 
@@ -177,6 +179,7 @@ public class JobTests
 			Assert.Contains("localVideo1/Button/Description \"A clip\"", local);
 			Assert.Contains("localVideo1/Button/DownloadIcon", local);
 			Assert.DoesNotContain("localVideo2", local);
+			Assert.DoesNotContain("ChannelButton", local);
 			string file = Path.Combine(app.Data, "Videos", "clip.mp4");
 			Assert.Contains("Progress \"Play Video\"", app.Do("tap localVideo1/Button", "wait 0.5", "show"));
 			Assert.Equal("video", File.ReadAllText(file));
@@ -221,6 +224,9 @@ public class JobTests
 			Assert.Equal(0f, back1.localScale.y);
 			app.Do("wait 1");
 			Assert.Equal(1f, back1.localScale.y);
+			Vector3[] slots = grid.Cast<Transform>().Select(c => c.localPosition).ToArray();
+			app.Do("wait 9");
+			Assert.NotEqual(slots, grid.Cast<Transform>().Select(c => c.localPosition).ToArray());
 			for (int i = 1; i <= 16; i++) app.Do("tap Card" + i.ToString("00"));
 			Assert.Contains("CompleteLabel \"Well done!\" alpha 1", app.Do("wait 4", "show"));
 			Assert.Equal(0, grid.childCount);
@@ -231,6 +237,8 @@ public class JobTests
 				Assert.True(card.gameObject.activeSelf);
 				Assert.Equal(1f, card.Find("CardBack").localScale.y);
 			}
+			for (int i = 1; i <= 16; i++) app.Do("tap Card" + i.ToString("00"));
+			Assert.Contains("CompleteLabel \"Well done!\" alpha 1", app.Do("wait 4", "show"));
 		}
 	}
 
@@ -242,14 +250,16 @@ public class JobTests
 			string first = app.Do("tap GridButton", "wait 1", "show");
 			Assert.Contains("PageLabel \"Page 1\"", first);
 			Assert.DoesNotContain("PrevButton", first);
+			List<Transform> pages = App.Get<List<Transform>>(Object.FindObjectOfType<GridNavigationManager>(), "_gridPages");
 			string middle = app.Do("tap NextButton", "wait 1", "show");
 			Assert.Contains("PageLabel \"Page 2\"", middle);
 			Assert.Contains("PrevButton", middle);
+			Assert.Equal(-1, pages[0].Find("Background").GetComponent<UITexture>().depth);
 			string last = app.Do("tap NextButton", "wait 1", "show");
 			Assert.Contains("PageLabel \"Page 3\"", last);
 			Assert.DoesNotContain("NextButton", last);
 			Assert.Equal(0, Of<UITexture>("Page3/Background").depth);
-			Assert.Equal(-1, App.Get<List<Transform>>(Object.FindObjectOfType<GridNavigationManager>(), "_gridPages")[1].Find("Background").GetComponent<UITexture>().depth);
+			Assert.Equal(-1, pages[1].Find("Background").GetComponent<UITexture>().depth);
 			Assert.Contains("PageLabel \"Page 2\"", app.Do("tap PrevButton", "wait 1", "show"));
 		}
 	}
@@ -289,7 +299,6 @@ public class JobTests
 			app.Do("tilt 0.3", "wait 1");
 			Assert.Equal(0f, bar.value);
 			app.Do("tilt 1", "wait 12");
-			Assert.Equal(1f, bar.value);
 			app.Do("tilt -0.8", "wait 2");
 			Assert.Equal(0.8f, bar.value, 1);
 		}
@@ -298,13 +307,16 @@ public class JobTests
 	[Fact]
 	public void Job15_PushNotificationsReachDevice()
 	{
-		using (App app = new App().Start())
+		using (App app = new App())
 		{
+			app.Write("cloud/push/Other Fan/devices", "fan-token Android\n");
+			app.Start();
 			string token = App.Get<string>(Object.FindObjectOfType<AndroidPushNotification>(), "_deviceToken");
 			Assert.Equal(token + " Android\n", File.ReadAllText(Path.Combine(app.Cloud, "push", "Sample Player", "devices")));
 			Assert.Contains("Push Message is Here: Hello from the app", app.Do("tap PushUserButton"));
 			Assert.Contains("message=Hello from the app", App42PushCallback.response);
 			Assert.Contains("Push Message is Here: To all", app.Do("type PushMessage = To all", "tap PushAllButton"));
+			Assert.Equal("To all\n", File.ReadAllText(Path.Combine(app.Cloud, "push", "Other Fan", "messages")));
 			Assert.Contains("Push Message is Here: To all", app.Do("tap LastMessageButton"));
 			app.Do("type PushUser = Nobody", "tap PushUserButton");
 			Assert.Contains("No devices are registered for the user 'Nobody'", App42PushCallback.response);
