@@ -27,7 +27,6 @@ namespace com.shephertz.app42.paas.sdk.csharp
 		public static gallery.AlbumService BuildAlbumService() { return new gallery.AlbumService(); }
 		public static gallery.PhotoService BuildPhotoService() { return new gallery.PhotoService(); }
 		public static pushNotification.PushNotificationService BuildPushNotificationService() { return new pushNotification.PushNotificationService(); }
-		public static upload.UploadService BuildUploadService() { return new upload.UploadService(); }
 	}
 
 	public class ServiceAPI
@@ -50,8 +49,6 @@ namespace com.shephertz.app42.paas.sdk.csharp
 		readonly int _httpErrorCode, _appErrorCode;
 
 		public App42Exception(string message, int httpErrorCode, int appErrorCode) : base(message) { _httpErrorCode = httpErrorCode; _appErrorCode = appErrorCode; }
-		public int GetHttpErrorCode() { return _httpErrorCode; }
-		public int GetAppErrorCode() { return _appErrorCode; }
 		public override string ToString() { return GetType().Name + " (" + _httpErrorCode + "/" + _appErrorCode + "): " + Message; }
 	}
 

@@ -12,11 +12,6 @@ namespace FullInspector.Serializers.Formatter
 		private readonly Dictionary<Type, ISerializationSurrogate> _surrogates = new Dictionary<Type, ISerializationSurrogate>();
 		private ISurrogateSelector _next;
 
-		public void AddSurrogate(Type type, ISerializationSurrogate surrogate)
-		{
-			_surrogates[type] = surrogate;
-		}
-
 		public void ChainSelector(ISurrogateSelector selector)
 		{
 			_next = selector;

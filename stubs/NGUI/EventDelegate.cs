@@ -21,7 +21,6 @@ public class EventDelegate
 
 		public Parameter() {}
 		public Parameter(Object obj, string field) { this.obj = obj; this.field = field; }
-		public Parameter(object value) { this.value = value; }
 
 		// The named field or property of obj when obj has one, else obj itself; or the value given.
 		public object value
@@ -55,9 +54,6 @@ public class EventDelegate
 	public EventDelegate(Callback call) { _callback = call; }
 	public EventDelegate(MonoBehaviour target, string methodName) { Set(target, methodName); }
 
-	public MonoBehaviour target { get { return _target; } set { Set(value, _methodName); } }
-	public string methodName { get { return _methodName; } set { Set(_target, value); } }
-
 	public Parameter[] parameters
 	{
 		get
@@ -66,8 +62,6 @@ public class EventDelegate
 			return _parameters;
 		}
 	}
-
-	public bool isValid { get { return _callback != null || (_target != null && !string.IsNullOrEmpty(_methodName)); } }
 
 	public void Set(MonoBehaviour target, string methodName)
 	{
@@ -158,12 +152,6 @@ public class EventDelegate
 		}
 	}
 
-	public static bool IsValid(List<EventDelegate> list)
-	{
-		if (list != null) foreach (EventDelegate del in list) if (del != null && del.isValid) return true;
-		return false;
-	}
-
 	public static EventDelegate Add(List<EventDelegate> list, Callback callback) { return Add(list, callback, false); }
 
 	public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot)
@@ -175,25 +163,10 @@ public class EventDelegate
 		return added;
 	}
 
-	public static void Add(List<EventDelegate> list, EventDelegate ev) { Add(list, ev, ev.oneShot); }
-
-	public static void Add(List<EventDelegate> list, EventDelegate ev, bool oneShot)
-	{
-		if (list.Contains(ev)) return;
-		ev.oneShot = oneShot;
-		list.Add(ev);
-	}
-
 	public static void Set(List<EventDelegate> list, Callback callback)
 	{
 		list.Clear();
 		list.Add(new EventDelegate(callback));
-	}
-
-	public static void Set(List<EventDelegate> list, EventDelegate del)
-	{
-		list.Clear();
-		list.Add(del);
 	}
 
 	public static bool Remove(List<EventDelegate> list, Callback callback)
@@ -202,6 +175,4 @@ public class EventDelegate
 			if (list[i] != null && list[i]._callback == callback) { list.RemoveAt(i); return true; }
 		return false;
 	}
-
-	public static bool Remove(List<EventDelegate> list, EventDelegate ev) { return list.Remove(ev); }
 }

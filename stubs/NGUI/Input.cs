@@ -49,9 +49,8 @@ public class UICamera : MonoBehaviour
 
 	public Camera cachedCamera { get { return GetComponent<Camera>(); } }
 
-	// Host input: a tap (tapCount 2: a double tap) on target, at its screen position unless given; dropped while no UICamera is enabled.
+	// Host input: a tap (tapCount 2: a double tap) on target, at its screen position; dropped while no UICamera is enabled.
 	public static void Tap(GameObject target, int tapCount = 1) { Enqueue(target, tapCount, null); }
-	public static void Tap(GameObject target, int tapCount, Vector2 screenPosition) { Enqueue(target, tapCount, screenPosition); }
 
 	static void Enqueue(GameObject target, int tapCount, Vector2? pos)
 	{
@@ -93,8 +92,6 @@ public class UIButton : MonoBehaviour
 	public static UIButton current;
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 
-	public bool isEnabled { get { return enabled; } set { enabled = value; } }
-
 	protected virtual void OnClick()
 	{
 		if (!enabled || current != null) return;
@@ -123,8 +120,6 @@ public class UIToggle : MonoBehaviour
 		get { return _started ? _isActive : startsActive; }
 		set { if (_started) Set(value); else startsActive = value; }
 	}
-
-	public bool isChecked { get { return value; } set { this.value = value; } }
 
 	void OnEnable() { list.Add(this); }
 	void OnDisable() { list.Remove(this); }

@@ -6,7 +6,7 @@ public class UIGrid : MonoBehaviour
 {
 	public delegate void OnReposition();
 	public enum Arrangement { Horizontal, Vertical }
-	public enum Sorting { None, Alphabetic, Horizontal, Vertical }
+	public enum Sorting { None }
 
 	public Arrangement arrangement = Arrangement.Horizontal;
 	public Sorting sorting = Sorting.None;
@@ -63,8 +63,8 @@ public class UIGrid : MonoBehaviour
 public class UITable : MonoBehaviour
 {
 	public delegate void OnReposition();
-	public enum Direction { Down, Up }
-	public enum Sorting { None, Alphabetic, Horizontal, Vertical }
+	public enum Direction { Down }
+	public enum Sorting { None }
 
 	public int columns;
 	public Direction direction = Direction.Down;
@@ -118,7 +118,6 @@ public class UIScrollView : MonoBehaviour
 	bool _ignoreBars;
 
 	public UIPanel panel { get { return GetComponent<UIPanel>(); } }
-	public Bounds bounds { get { return NGUIMath.CalculateRelativeWidgetBounds(transform, transform); } }
 	public bool canMoveHorizontally { get { return movement == Movement.Horizontal || movement == Movement.Unrestricted || (movement == Movement.Custom && customMovement.x != 0f); } }
 	public bool canMoveVertically { get { return movement == Movement.Vertical || movement == Movement.Unrestricted || (movement == Movement.Custom && customMovement.y != 0f); } }
 
@@ -160,14 +159,6 @@ public class UIScrollView : MonoBehaviour
 		UIPanel p = panel;
 		if (p != null) p.clipOffset -= new Vector2(delta.x, delta.y);
 	}
-
-	public void Drag(Vector2 delta)
-	{
-		if (movement == Movement.Horizontal) delta.y = 0f;
-		else if (movement == Movement.Vertical) delta.x = 0f;
-		else if (movement == Movement.Custom) delta = new Vector2(delta.x * customMovement.x, delta.y * customMovement.y);
-		MoveRelative(new Vector3(delta.x, delta.y, 0f));
-	}
 }
 
 public class UIScrollBar : MonoBehaviour
@@ -175,7 +166,6 @@ public class UIScrollBar : MonoBehaviour
 	public static UIScrollBar current;
 
 	[SerializeField] float _value;
-	[Range(0f, 1f)] public float barSize = 1f;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	// Clamped to 0..1; a change runs onChange with UIScrollBar.current set.
@@ -195,13 +185,12 @@ public class UIScrollBar : MonoBehaviour
 	}
 }
 
-// Hands drags of this object (OnDrag(Vector2 delta) messages) to its scroll view.
+// The scroll view that drags of this object belong to.
 public class UIDragScrollView : MonoBehaviour
 {
 	public UIScrollView scrollView;
 
 	void Start() { if (scrollView == null) scrollView = NGUITools.FindInParents<UIScrollView>(gameObject); }
-	void OnDrag(Vector2 delta) { if (scrollView != null && enabled) scrollView.Drag(delta); }
 }
 
 // Centres a child of the scroll view: onCenter(child) when the target is chosen, onFinished when the spring has arrived.
@@ -213,8 +202,6 @@ public class UICenterOnChild : MonoBehaviour
 	public SpringPanel.OnFinished onFinished;
 	public OnCenterCallback onCenter;
 	GameObject _centered;
-
-	public GameObject centeredObject { get { return _centered; } }
 
 	public void CenterOn(Transform target)
 	{

@@ -3,14 +3,6 @@ using UnityEngine;
 
 public static class NGUITools
 {
-	// A new empty child of parent, at its origin and on its layer.
-	public static GameObject AddChild(GameObject parent)
-	{
-		GameObject go = new GameObject();
-		Attach(go, parent);
-		return go;
-	}
-
 	// A copy of prefab under parent: local position and rotation reset, scale one, parent's layer.
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
@@ -37,7 +29,6 @@ public static class NGUITools
 	}
 
 	public static bool GetActive(GameObject go) { return go != null && go.activeInHierarchy; }
-	public static bool GetActive(Behaviour mb) { return mb != null && mb.enabled && mb.gameObject.activeInHierarchy; }
 
 	public static void SetActive(GameObject go, bool state) { SetActive(go, state, true); }
 
@@ -102,8 +93,6 @@ public static class NGUIMath
 		}
 		return b;
 	}
-
-	public static Bounds CalculateRelativeWidgetBounds(Transform trans) { return CalculateRelativeWidgetBounds(trans, trans); }
 
 	// Bounds, in relativeTo's local space, of the enabled widgets at or below content.
 	public static Bounds CalculateRelativeWidgetBounds(Transform relativeTo, Transform content)

@@ -73,9 +73,6 @@ public abstract class UITweener : MonoBehaviour
 		current = before;
 	}
 
-	public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
-	public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
-
 	public void Sample(float factor, bool isFinished)
 	{
 		float v = Mathf.Clamp01(factor);
@@ -87,7 +84,6 @@ public abstract class UITweener : MonoBehaviour
 
 	public void PlayForward() { Play(true); }
 	public void PlayReverse() { Play(false); }
-	public void Play() { Play(true); }
 
 	public void Play(bool forward)
 	{
@@ -229,15 +225,6 @@ public class TweenRotation : UITweener
 		value = quaternionLerp ? Quaternion.Slerp(Quaternion.Euler(from), Quaternion.Euler(to), factor)
 			: Quaternion.Euler(new Vector3(Mathf.Lerp(from.x, to.x, factor), Mathf.Lerp(from.y, to.y, factor), Mathf.Lerp(from.z, to.z, factor)));
 	}
-
-	public static TweenRotation Begin(GameObject go, float duration, Quaternion rot)
-	{
-		TweenRotation comp = Begin<TweenRotation>(go, duration);
-		comp.from = comp.value.eulerAngles;
-		comp.to = rot.eulerAngles;
-		EndAtOnce(comp);
-		return comp;
-	}
 }
 
 // Moves this object from `from` (its state when the tween starts; this object's own when null) onto `to`: world position, rotation, local scale.
@@ -268,8 +255,6 @@ public class TweenTransform : UITweener
 		transform.localScale = _startScale * (1f - factor) + to.localScale * factor;
 		if (isFinished && parentWhenFinished && factor >= 1f) transform.parent = to;
 	}
-
-	public static TweenTransform Begin(GameObject go, float duration, Transform to) { return Begin(go, duration, null, to); }
 
 	public static TweenTransform Begin(GameObject go, float duration, Transform from, Transform to)
 	{

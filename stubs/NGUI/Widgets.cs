@@ -1,5 +1,4 @@
 // Stand-in for NGUI 3.x: UIRect with edge anchors, UIWidget and its sprite/label/texture kinds, UIPanel, UIRoot (no drawing; 1 unit = 1 pixel).
-using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour
@@ -33,7 +32,6 @@ public abstract class UIRect : MonoBehaviour
 	public AnchorPoint topAnchor = new AnchorPoint(1f);
 
 	public Transform cachedTransform { get { return transform; } }
-	public GameObject cachedGameObject { get { return gameObject; } }
 	public abstract float alpha { get; set; }
 	// Corners in local space: bottom-left, top-left, top-right, bottom-right.
 	public abstract Vector3[] localCorners { get; }
@@ -112,7 +110,7 @@ public abstract class UIRect : MonoBehaviour
 
 public class UIWidget : UIRect
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+	public enum Pivot { TopLeft, Top, TopRight, Left, Center }
 
 	public delegate void OnDimensionsChanged();
 	public OnDimensionsChanged onChange;
@@ -126,7 +124,6 @@ public class UIWidget : UIRect
 	public Color color { get { return _color; } set { _color = value; } }
 	public override float alpha { get { return _color.a; } set { _color.a = value; } }
 	public int depth { get { return _depth; } set { _depth = value; } }
-	public Pivot pivot { get { return _pivot; } set { _pivot = value; } }
 	public int width { get { return _width; } set { SetDimensions(value, _height); } }
 	public int height { get { return _height; } set { SetDimensions(_width, value); } }
 	public Vector2 localSize { get { return new Vector2(_width, _height); } }
@@ -196,19 +193,12 @@ public class UITexture : UIWidget
 
 public class UIPanel : UIRect
 {
-	public enum Clipping { None, TextureMask, SoftClip, ConstrainButDontClip }
-
 	[SerializeField] float _alpha = 1f;
-	[SerializeField] int _depth;
-	public Clipping clipping = Clipping.None;
 	// Clip rect in local space: centre x, y and size z, w; a zero size means the screen.
 	public Vector4 baseClipRegion;
 	public Vector2 clipOffset;
 
 	public override float alpha { get { return _alpha; } set { _alpha = Mathf.Clamp01(value); } }
-	public int depth { get { return _depth; } set { _depth = value; } }
-	public float width { get { Vector3[] c = localCorners; return c[2].x - c[0].x; } }
-	public float height { get { Vector3[] c = localCorners; return c[2].y - c[0].y; } }
 	public Vector4 finalClipRegion { get { return new Vector4(baseClipRegion.x + clipOffset.x, baseClipRegion.y + clipOffset.y, baseClipRegion.z, baseClipRegion.w); } }
 
 	public override Vector3[] localCorners
@@ -237,20 +227,4 @@ public class UIPanel : UIRect
 
 public class UIRoot : MonoBehaviour
 {
-	public enum Scaling { PixelPerfect, FixedSize, FixedSizeOnMobiles }
-
-	public static List<UIRoot> list = new List<UIRoot>();
-
-	public Scaling scalingStyle = Scaling.PixelPerfect;
-	public int manualHeight = 720;
-	public int minimumHeight = 320;
-	public int maximumHeight = 1536;
-
-	// No scaling here: the UI is laid out in screen pixels.
-	public int activeHeight { get { return Screen.height; } }
-	public float pixelSizeAdjustment { get { return 1f; } }
-	public static float GetPixelSizeAdjustment(GameObject go) { return 1f; }
-
-	void Awake() { list.Add(this); }
-	void OnDestroy() { list.Remove(this); }
 }

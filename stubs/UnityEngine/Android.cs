@@ -19,15 +19,6 @@ namespace UnityEngine
 		readonly Type _type;
 		readonly object _object;
 
-		public AndroidJavaObject(string className, params object[] args)
-		{
-			_type = Resolve(className);
-			var values = Unwrap(args);
-			Host.Device("Android new " + className + "(" + Format(values) + ")");
-			var ctor = _type.GetConstructors(BindingFlags.Instance | Any).FirstOrDefault(c => Fits(c.GetParameters(), values))
-				?? throw new AndroidJavaException("java.lang.NoSuchMethodError: " + className + ".<init>");
-			_object = ctor.Invoke(Convert(ctor.GetParameters(), values));
-		}
 		internal AndroidJavaObject(Type type, object instance) { _type = type; _object = instance; }
 
 		// The .NET type of the same full name in the loaded assemblies, or in the assemblies they reference.
@@ -81,8 +72,6 @@ namespace UnityEngine
 		}
 
 		public void Call(string methodName, params object[] args) => Invoke(false, methodName, args);
-		public T Call<T>(string methodName, params object[] args) => Wrap<T>(Invoke(false, methodName, args));
-		public void CallStatic(string methodName, params object[] args) => Invoke(true, methodName, args);
 		public T CallStatic<T>(string methodName, params object[] args) => Wrap<T>(Invoke(true, methodName, args));
 		public T GetStatic<T>(string fieldName)
 		{
@@ -93,7 +82,6 @@ namespace UnityEngine
 			return Wrap<T>(f != null ? f.GetValue(null) : p.GetValue(null));
 		}
 		public void Dispose() { }
-		public override string ToString() => _object != null ? _object.ToString() : _type.FullName;
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
@@ -104,17 +92,10 @@ namespace UnityEngine
 
 namespace com.unity3d.player
 {
-	// Unity's Java player class: the activity handed to plug-ins, and UnitySendMessage (delivered at once as a SendMessage).
+	// Unity's Java player class: the activity handed to plug-ins.
 	public class UnityPlayer
 	{
 		public static readonly object currentActivity = new UnityPlayerActivity();
-
-		public static void UnitySendMessage(string gameObjectName, string methodName, string message)
-		{
-			var go = UnityEngine.GameObject.Find(gameObjectName);
-			if (go == null) UnityEngine.Debug.LogWarning("UnitySendMessage: object " + gameObjectName + " not found");
-			else go.SendMessage(methodName, message);
-		}
 	}
 
 	public class UnityPlayerActivity

@@ -28,8 +28,6 @@ namespace UnityEngine
 			return ok;
 		}
 		public void LoadRawTextureData(byte[] data) { _data = data ?? new byte[0]; }
-		public byte[] GetRawTextureData() => _data;
-		public void Apply() { }
 
 		static int BE16(byte[] d, int i) => d[i] << 8 | d[i + 1];
 		static bool ImageSize(byte[] d, out int w, out int h)
@@ -64,7 +62,6 @@ namespace UnityEngine
 		readonly byte[] _bytes;
 		public TextAsset(string name, byte[] bytes) { _name = name; _bytes = bytes ?? new byte[0]; }
 		public byte[] bytes => _bytes;
-		public string text => Decode(_bytes);
 		internal static string Decode(byte[] data)
 		{
 			using (var r = new StreamReader(new MemoryStream(data), Encoding.UTF8, true)) return r.ReadToEnd();
@@ -80,8 +77,6 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip { get; set; }
-		public float volume { get; set; } = 1f;
-		public bool loop { get; set; }
 		public bool isPlaying { get; private set; }
 		string ClipName => clip != null ? clip.name : "null";
 		public void Play() { isPlaying = true; Host.Device("AudioSource.Play " + ClipName); }
@@ -94,14 +89,6 @@ namespace UnityEngine
 		internal static readonly List<KeyValuePair<string, Object>> _assets = new List<KeyValuePair<string, Object>>();
 		internal static string Normalize(string path) => (path ?? string.Empty).Replace('\\', '/').Trim('/');
 
-		public static Object Load(string path) => Load(path, typeof(Object));
-		public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-		public static Object Load(string path, Type systemTypeInstance)
-		{
-			path = Normalize(path);
-			foreach (var a in _assets) if (a.Key == path && Object.Alive(a.Value) && systemTypeInstance.IsInstanceOfType(a.Value)) return a.Value;
-			return null;
-		}
 		// The assets directly in that folder (or the one at that path).
 		public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
 		public static Object[] LoadAll(string path, Type systemTypeInstance)
@@ -176,7 +163,6 @@ namespace UnityEngine
 			return isDone;
 		}
 
-		public string url => _url;
 		public bool isDone => _arrived && (_error != null || _available >= _data.Length);
 		public float progress => !_arrived ? 0f : _error != null || _data.Length == 0 ? 1f : (float)_available / _data.Length;
 		public string error => _error;

@@ -6,30 +6,22 @@ namespace UnityEngine
 	// Simulated: the host's frames are the clock.
 	public static class Time
 	{
-		public static float time => (float)Engine.TimeNow;
 		public static float deltaTime => Engine.DeltaTime;
 		public static float unscaledDeltaTime => Engine.UnscaledDelta;
-		public static float realtimeSinceStartup => (float)Engine.Realtime;
 		public static int frameCount => Engine.Frame;
-		public static float timeScale { get => Engine.TimeScale; set => Engine.TimeScale = value; }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) => Console.WriteLine(message ?? "Null");
-		public static void Log(object message, Object context) => Log(message);
 		public static void LogWarning(object message) => Console.WriteLine("[warn] " + (message ?? "Null"));
-		public static void LogWarning(object message, Object context) => LogWarning(message);
 		public static void LogError(object message) => Console.WriteLine("[error] " + (message ?? "Null"));
-		public static void LogError(object message, Object context) => LogError(message);
 		public static void LogException(Exception exception) => Console.WriteLine("[error] " + exception);
 	}
 
 	public static class Application
 	{
 		public static string persistentDataPath => Host.PersistentDataPath;
-		public static RuntimePlatform platform => RuntimePlatform.Android;
-		public static bool isPlaying => true;
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static void OpenURL(string url) => Host.Device("OpenURL " + url);
 	}
@@ -75,9 +67,7 @@ namespace UnityEngine
 		// Lenient where Unity throws: a missing touch reads as an ended one at the last touch position.
 		public static Touch GetTouch(int index) => index >= 0 && index < _touches.Length ? _touches[index]
 			: new Touch { fingerId = index, position = _mousePosition, phase = TouchPhase.Ended };
-		public static Touch[] touches => (Touch[])_touches.Clone();
 		public static Vector3 acceleration => Host.Acceleration;
-		public static Vector3 mousePosition => _touches.Length > 0 ? (Vector3)_touches[0].position : _mousePosition;
 	}
 
 	// No rendering: 1 world unit = 1 screen pixel and world (0,0) is the screen centre, whatever the camera's transform.
@@ -98,8 +88,6 @@ namespace UnityEngine
 				return any;
 			}
 		}
-		public bool orthographic { get; set; }
-		public float orthographicSize { get; set; } = 5f;
 		public Vector3 WorldToScreenPoint(Vector3 p) => new Vector3(p.x + Screen.width / 2f, p.y + Screen.height / 2f, p.z);
 		public Vector3 ScreenToWorldPoint(Vector3 p) => new Vector3(p.x - Screen.width / 2f, p.y - Screen.height / 2f, p.z);
 	}

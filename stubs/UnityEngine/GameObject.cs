@@ -19,19 +19,12 @@ namespace UnityEngine
 			Attach(_transform);
 			Engine.Objects.Add(this);
 		}
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (var t in components) AddComponent(t);
-		}
 
 		public string tag { get => _tag; set => _tag = value ?? "Untagged"; }
 		public int layer { get; set; }
 		public bool activeSelf => _activeSelf;
 		public bool activeInHierarchy => _activeSelf && (_transform._parent == null || _transform._parent._gameObject.activeInHierarchy);
 		public Transform transform => _transform;
-		public GameObject gameObject => this;
-		public AudioSource audio => GetComponent<AudioSource>();
-		public Camera camera => GetComponent<Camera>();
 		public bool CompareTag(string tag) => _tag == tag;
 
 		// An asset (prefab) is a hierarchy whose root came from Host.CreatePrefab: no messages, invisible to Find*.
@@ -111,19 +104,12 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-		public Component[] GetComponents(Type type) => All(type, 0, true).ToArray();
 		public T[] GetComponents<T>() => Cast<T>(All(typeof(T), 0, true));
-		public Component GetComponentInChildren(Type type, bool includeInactive = false) => One(type, 1, includeInactive);
 		public T GetComponentInChildren<T>(bool includeInactive = false) => (T)(object)One(typeof(T), 1, includeInactive);
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => All(type, 1, includeInactive).ToArray();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Cast<T>(All(typeof(T), 1, includeInactive));
-		public Component GetComponentInParent(Type type) => One(type, 2, false);
-		public T GetComponentInParent<T>() => (T)(object)One(typeof(T), 2, false);
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => Engine.Send(this, methodName, value, options, false);
-		public void SendMessage(string methodName, SendMessageOptions options) => Engine.Send(this, methodName, null, options, false);
 		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => Engine.Send(this, methodName, parameter, options, true);
-		public void BroadcastMessage(string methodName, SendMessageOptions options) => Engine.Send(this, methodName, null, options, true);
 
 		// Name, or a path with '/' ("/Root/Child" starts at a root object). Only live scene objects are found.
 		public static GameObject Find(string name)
@@ -167,26 +153,14 @@ namespace UnityEngine
 			get => _gameObject != null ? _gameObject.name : _name;
 			set { if (_gameObject != null) _gameObject.name = value; else _name = value; }
 		}
-		public string tag { get => _gameObject.tag; set => _gameObject.tag = value; }
 		public AudioSource audio => GetComponent<AudioSource>();
-		public Camera camera => GetComponent<Camera>();
 		public bool CompareTag(string tag) => _gameObject.CompareTag(tag);
 
 		public Component GetComponent(Type type) => _gameObject.GetComponent(type);
 		public T GetComponent<T>() => _gameObject.GetComponent<T>();
-		public Component[] GetComponents(Type type) => _gameObject.GetComponents(type);
 		public T[] GetComponents<T>() => _gameObject.GetComponents<T>();
-		public Component GetComponentInChildren(Type type, bool includeInactive = false) => _gameObject.GetComponentInChildren(type, includeInactive);
 		public T GetComponentInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentInChildren<T>(includeInactive);
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => _gameObject.GetComponentsInChildren(type, includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentsInChildren<T>(includeInactive);
-		public Component GetComponentInParent(Type type) => _gameObject.GetComponentInParent(type);
-		public T GetComponentInParent<T>() => _gameObject.GetComponentInParent<T>();
-
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => _gameObject.SendMessage(methodName, value, options);
-		public void SendMessage(string methodName, SendMessageOptions options) => _gameObject.SendMessage(methodName, options);
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => _gameObject.BroadcastMessage(methodName, parameter, options);
-		public void BroadcastMessage(string methodName, SendMessageOptions options) => _gameObject.BroadcastMessage(methodName, options);
 	}
 
 	public class Behaviour : Component
@@ -204,6 +178,5 @@ namespace UnityEngine
 				if (this is MonoBehaviour mb) Engine.EnabledChanged(mb);
 			}
 		}
-		public bool isActiveAndEnabled => _enabled && _gameObject != null && _gameObject.activeInHierarchy;
 	}
 }

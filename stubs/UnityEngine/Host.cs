@@ -47,7 +47,7 @@ namespace UnityEngine
 			return go;
 		}
 
-		// Resources.Load(path) returns the asset; a root GameObject added here becomes an asset (a prefab).
+		// Resources.LoadAll(folder) returns the asset; a root GameObject added here becomes an asset (a prefab).
 		public static void AddResource(string path, Object asset)
 		{
 			path = Resources.Normalize(path);

@@ -19,27 +19,14 @@ namespace UnityEngine
 			}
 			return Engine.StartCoroutine(this, (IEnumerator)Engine.Call(m, this, args), methodName);
 		}
-		// Unity 4 stops by name only the coroutines that were started by name.
-		public void StopCoroutine(string methodName)
-		{
-			foreach (var c in Engine.Routines) if (ReferenceEquals(c.Owner, this) && c.Name == methodName) c.Done = true;
-		}
-		public void StopAllCoroutines() => Engine.StopCoroutines(this);
 
 		public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0f);
 		// A repeat rate of 0 calls once.
 		public void InvokeRepeating(string methodName, float time, float repeatRate) =>
 			Engine.Invokes.Add(new InvokeEntry { Target = this, Name = methodName, Due = Engine.TimeNow + time, Rate = repeatRate });
-		public void CancelInvoke() => CancelInvoke(null);
 		public void CancelInvoke(string methodName)
 		{
 			foreach (var e in Engine.Invokes) if (ReferenceEquals(e.Target, this) && (methodName == null || e.Name == methodName)) e.Cancelled = true;
-		}
-		public bool IsInvoking(string methodName)
-		{
-			foreach (var e in Engine.Invokes)
-				if (!e.Cancelled && ReferenceEquals(e.Target, this) && (methodName == null || e.Name == methodName)) return true;
-			return false;
 		}
 	}
 

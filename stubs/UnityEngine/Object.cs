@@ -17,9 +17,7 @@ namespace UnityEngine
 
 		public virtual string name { get => _name; set => _name = value; }
 		public int GetInstanceID() => _id;
-		public override int GetHashCode() => _id;
 		public override bool Equals(object other) => (other == null || other is Object) && this == (other as Object);
-		public override string ToString() => Alive(this) ? name + " (" + GetType().FullName + ")" : "null";
 
 		internal static bool Alive(Object o) => (object)o != null && !o._destroyed;
 
@@ -32,8 +30,6 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) => !(a == b);
 		public static implicit operator bool(Object exists) => Alive(exists);
 
-		public static Object Instantiate(Object original) => Clone(original, null, null);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null);
 
 		// Deferred to the end of the frame (or t seconds later).
@@ -41,7 +37,6 @@ namespace UnityEngine
 		{
 			if (Alive(obj)) Engine.DestroyQueue.Add(new KeyValuePair<Object, double>(obj, Engine.TimeNow + t));
 		}
-		public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 		public static void DontDestroyOnLoad(Object target) { }
 
 		public static Object FindObjectOfType(Type type)

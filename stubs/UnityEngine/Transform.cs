@@ -16,7 +16,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get => _localPosition; set => _localPosition = value; }
 		public Quaternion localRotation { get => _localRotation; set => _localRotation = value; }
 		public Vector3 localScale { get => _localScale; set => _localScale = value; }
-		public Vector3 localEulerAngles { get => _localRotation.eulerAngles; set => _localRotation = Quaternion.Euler(value); }
 		public Vector3 position
 		{
 			get => _parent == null ? _localPosition : _parent.TransformPoint(_localPosition);
@@ -27,7 +26,6 @@ namespace UnityEngine
 			get => _parent == null ? _localRotation : _parent.rotation * _localRotation;
 			set => _localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
 		}
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 lossyScale => _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
 
 		public Vector3 TransformPoint(Vector3 p)
@@ -40,14 +38,10 @@ namespace UnityEngine
 			if (_parent != null) p = _parent.InverseTransformPoint(p);
 			return Div(Quaternion.Inverse(_localRotation) * (p - _localPosition), _localScale);
 		}
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 		static Vector3 Div(Vector3 a, Vector3 b) => new Vector3(b.x == 0f ? 0f : a.x / b.x, b.y == 0f ? 0f : a.y / b.y, b.z == 0f ? 0f : a.z / b.z);
-		public void Translate(Vector3 translation, Space relativeTo = Space.Self) => position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
 
 		// Unity 4: assigning parent keeps the world position, rotation and scale; SetParent(p, false) keeps the local ones.
 		public Transform parent { get => _parent; set => SetParent(value, true); }
-		public void SetParent(Transform parent) => SetParent(parent, true);
 		public void SetParent(Transform parent, bool worldPositionStays)
 		{
 			if (!Alive(parent)) parent = null;
@@ -87,8 +81,6 @@ namespace UnityEngine
 			for (var t = this; t != null; t = t._parent) if (ReferenceEquals(t, parent)) return true;
 			return false;
 		}
-		public int GetSiblingIndex() => _parent == null ? 0 : _parent._children.IndexOf(this);
-		public void DetachChildren() { foreach (var c in _children.ToArray()) c.parent = null; }
 		// Over a snapshot, so children may be re-parented while iterating.
 		public IEnumerator GetEnumerator() => _children.ToArray().GetEnumerator();
 	}

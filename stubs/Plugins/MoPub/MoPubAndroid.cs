@@ -1,7 +1,7 @@
 // Stand-in for the MoPub Android ad plug-in's calls: banner requests and banner size.
 using UnityEngine;
 
-public enum MoPubAdPlacement { TopLeft, TopCenter, TopRight, Centered, BottomLeft, BottomCenter, BottomRight }
+public enum MoPubAdPlacement { BottomCenter }
 
 public static class MoPubAndroid
 {
@@ -18,9 +18,6 @@ public static class MoPubAndroid
 		bannerPlacement = position;
 		MoPubAndroidManager.Request(!string.IsNullOrEmpty(adUnitId));
 	}
-
-	public static void destroyBanner() { Debug.Log("[MoPub] destroyBanner"); bannerAdUnitId = null; bannerShown = false; }
-	public static void showBanner(bool show) { Debug.Log("[MoPub] showBanner " + show); bannerShown = show && bannerAdUnitId != null; }
 
 	public static void SetBannerSize(int width, int height)
 	{

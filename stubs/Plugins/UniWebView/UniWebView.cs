@@ -8,7 +8,6 @@ public class UniWebViewEdgeInsets
 	public int top, left, bottom, right;
 
 	public UniWebViewEdgeInsets(int top, int left, int bottom, int right) { this.top = top; this.left = left; this.bottom = bottom; this.right = right; }
-	public override string ToString() { return "(top " + top + ", left " + left + ", bottom " + bottom + ", right " + right + ")"; }
 }
 
 public class UniWebView : MonoBehaviour
