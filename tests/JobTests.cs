@@ -123,12 +123,13 @@ public class JobTests
 		{
 			foreach (string photo in new[] { "Old_Town/a.jpg", "Old_Town/b.png", "Zoo/c.jpg", "Park/d.jpg" }) app.Write("data/Gallery/" + photo, "x");
 			string albums = app.Start().Do("tap GalleryButton", "wait 1", "show");
+			string[] lines = albums.Split('\n');
 			Assert.Contains("NameLabel \"Old Town\"", albums);
 			Assert.Contains("Row: 1 - Column: 0 texture", albums);
-			Assert.Contains("at (0,-170)", albums.Split('\n').First(l => l.Contains("Row: 1 - Column: 0 texture")));
-			Assert.Contains("at (220,0)", albums.Split('\n').First(l => l.Contains("Row: 0 - Column: 1 texture")));
-			string tile = albums.Split('\n').First(l => l.Contains("NameLabel \"Old Town\"")).Split('/')[4];
-			string zoo = albums.Split('\n').First(l => l.Contains("NameLabel \"Zoo\"")).Split('/')[4];
+			Assert.Contains("at (0,-170)", lines.First(l => l.Contains("Row: 1 - Column: 0 texture")));
+			Assert.Contains("at (220,0)", lines.First(l => l.Contains("Row: 0 - Column: 1 texture")));
+			string tile = lines.First(l => l.Contains("NameLabel \"Old Town\"")).Split('/')[4];
+			string zoo = lines.First(l => l.Contains("NameLabel \"Zoo\"")).Split('/')[4];
 			Assert.Contains(tile + " texture album_selected", app.Do("tap " + tile, "wait 1", "show"));
 			Assert.Matches(tile + " texture [ab] ", app.Do("tap " + zoo, "wait 1", "show"));
 			string thumbs = app.Do("tap " + tile + "/PressLabel", "wait 1", "show");
