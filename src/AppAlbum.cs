@@ -109,16 +109,17 @@ public class AppAlbum : MonoBehaviour {
 		
 		
 		_thisUITexture = GetComponent<UITexture>();
-		SetActiveStateTexture();
+		StartCoroutine(SetActiveStateTexture());
 		_thumbnailParent = GameObject.FindGameObjectWithTag("ThumbnailPhotosParent");
 	}
 	
 	/// <summary>
-	/// The first photo found becomes the resting texture. An empty folder falls back to
-	/// _pregeneratedTexture.
+	/// The first photo found becomes the resting texture once its file has loaded. An empty folder
+	/// falls back to _pregeneratedTexture.
 	/// </summary>
-	private void SetActiveStateTexture() {
+	private IEnumerator SetActiveStateTexture() {
 		if(AlbumPhotosCount > 0) {
+			yield return AlbumPhotos[0];
 			_inactiveTexture = AlbumPhotos[0].texture;
 			_thisUITexture.mainTexture = AlbumPhotos[0].texture;
 		}

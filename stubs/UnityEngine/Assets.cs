@@ -105,8 +105,9 @@ namespace UnityEngine
 		}
 	}
 
-	// file:// is read at once, http(s):// on a background task that Host.Step waits for; then at most bytesPerFrame
-	// bytes per Host.Step become available, so progress goes 0..1 over frames. The results are read on the main thread.
+	// file:// is read at once but, as in Unity, arrives with the next Host.Step; http(s):// is read on a background task
+	// that Host.Step waits for; then at most bytesPerFrame bytes per Host.Step become available, so progress goes 0..1
+	// over frames. The results are read on the main thread.
 	public sealed class WWW : IDisposable
 	{
 		public static int bytesPerFrame = 64 * 1024;
@@ -128,7 +129,6 @@ namespace UnityEngine
 				if (!File.Exists(path)) path = Uri.UnescapeDataString(path);
 				try { _data = File.ReadAllBytes(path); }
 				catch (Exception e) { _error = "Couldn't open file " + path + ": " + e.Message; }
-				_arrived = true;
 			}
 			else if (_url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || _url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
 				_fetch = Task.Run(() => Fetch(_url));
@@ -152,13 +152,13 @@ namespace UnityEngine
 		// Once per Host.Step; true when finished.
 		internal bool Advance()
 		{
-			if (!_arrived)
+			if (!_arrived && _fetch != null)
 			{
 				var r = _fetch.Result;
 				_data = r.Key;
 				_error = r.Value;
-				_arrived = true;
 			}
+			_arrived = true;
 			if (_error == null) _available = (int)Math.Min(_data.Length, (long)_available + bytesPerFrame);
 			return isDone;
 		}
@@ -168,16 +168,16 @@ namespace UnityEngine
 		public string error => _error;
 		public byte[] bytes => _data;
 		public string text => TextAsset.Decode(_data);
-		// Named after the file without extension; real once the data is in (a file:// at once), else an 8x8 dummy.
+		// Named after the file without extension once the data is in; before that an unnamed 8x8 dummy, as in Unity.
 		public Texture2D texture
 		{
 			get
 			{
 				if (_texture != null) return _texture;
+				if (!_arrived) return new Texture2D(8, 8);
 				bool file = _url.StartsWith("file://", StringComparison.OrdinalIgnoreCase);
 				var path = file ? _url : Uri.UnescapeDataString(_url.Split('?', '#')[0]);
 				var tex = new Texture2D(8, 8) { name = Path.GetFileNameWithoutExtension(path.Substring(path.LastIndexOf('/') + 1)) };
-				if (!_arrived) return tex;
 				tex.LoadImage(_data);
 				return _texture = tex;
 			}

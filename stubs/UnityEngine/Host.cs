@@ -13,7 +13,8 @@ namespace UnityEngine
 		public static List<string> DeviceLog { get; } = new List<string>();
 		public static Vector3 Acceleration { get; set; }
 
-		// Application.persistentDataPath: UNITY_PERSISTENT_DATA_PATH, else a folder under the temp dir; created on use.
+		// Application.persistentDataPath: UNITY_PERSISTENT_DATA_PATH, else a folder under the temp dir; created on use and,
+		// as in Unity, always a full path.
 		public static string PersistentDataPath
 		{
 			get
@@ -24,7 +25,7 @@ namespace UnityEngine
 					_persistentDataPath = string.IsNullOrEmpty(env) ? Path.Combine(Path.GetTempPath(), "unity-persistent-data") : env;
 				}
 				Directory.CreateDirectory(_persistentDataPath);
-				return _persistentDataPath;
+				return Path.GetFullPath(_persistentDataPath);
 			}
 			set { _persistentDataPath = value; }
 		}
