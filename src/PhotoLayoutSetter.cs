@@ -235,12 +235,15 @@ public class PhotoLayoutSetter : BaseBehavior<FullSerializerSerializer> {
 	 * Saves the downloaded data to the gallery folder
 	 */
 	private void SaveFile(WWW file, Photo downloadedFile, string albumName) {
-		FileStream fileStream = new FileStream(SavePath(downloadedFile, albumName), FileMode.Create, FileAccess.ReadWrite);
-		fileStream.Write(file.bytes, 0, file.bytes.Length);
-		fileStream.Close();
+		// A failed download writes nothing, so the photo is downloaded again on the next check.
+		if(file.error == null) {
+			FileStream fileStream = new FileStream(SavePath(downloadedFile, albumName), FileMode.Create, FileAccess.ReadWrite);
+			fileStream.Write(file.bytes, 0, file.bytes.Length);
+			fileStream.Close();
+		}
 		
-		// Counts saved files. When the last queued file is written, it clears the downloading flag,
-		// rebuilds the albums and plays the status tween.
+		// Counts finished files, failed ones too. When the last queued file is done, it clears the
+		// downloading flag, rebuilds the albums and plays the status tween.
 		if(finishedDownloads < FilesToDownload.Count - 1) {
 			finishedDownloads++;
 		}
@@ -302,6 +305,8 @@ public class PhotoLayoutSetter : BaseBehavior<FullSerializerSerializer> {
 	}
 	
 	private string[] GallerySubDirectories() {
+		// Before the first photo is saved there is no gallery folder, and so no album.
+		if(!Directory.Exists(string.Format("{0}{1}", PathHelper.Path, GalleryFolder))) return new string[0];
 		return Directory.GetDirectories( string.Format("{0}{1}", PathHelper.Path, GalleryFolder) );	
 	}
 	

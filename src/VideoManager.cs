@@ -63,8 +63,6 @@ public class VideoManager : MonoBehaviour {
 	
 	List<VideoButton> videoButtons = new List<VideoButton>();
 
-	WWW www;
-
 	const string VideosFolder = "/Videos";
 	
 	public static VideoManager Singleton {
@@ -286,20 +284,30 @@ public class VideoManager : MonoBehaviour {
 	IEnumerator DownloadURL(Upload.File file, VideoButton vidButton)
 	{
 		
-		// Only video files start a request and get an entry in the progress lists.
+		// Only video files start a request and get an entry in the progress lists. Each download
+		// keeps its own request, so one started meanwhile does not replace it. Any other file
+		// gives the button back at once.
+		WWW www = null;
 		if (file.type == UploadFileType.VIDEO) {
 			www = new WWW (file.url);
 			
 			videoButtons.Add (vidButton);
 			
 			videoURLs.Add (www);
+		} else {
+			vidButton.IsDownloading = false;
+			yield break;
 		}
 		yield return www;
-		if(www.error != null)
+		// A failed download saves nothing, and the button offers the download again.
+		if(www.error != null) {
 			Debug.Log(www.error);
+			vidButton.IsDownloading = false;
+			vidButton.Initialize(file);
+		}
 		
 		
-		if (file.type == UploadFileType.VIDEO && www.isDone) {
+		if (file.type == UploadFileType.VIDEO && www.isDone && www.error == null) {
 			
 			SaveFile (www, file);
 			Debug.Log ("Download Finished.");
@@ -327,8 +335,10 @@ public class VideoManager : MonoBehaviour {
 					
 					videoButtons[i].DownloadProgress(videoURLs[i].progress);
 				} else {
-							
-					videoButtons[i].FinishedDownload();
+					
+					// A failed download is not shown as playable; DownloadURL resets its button.
+					if (videoURLs[i].error == null)
+						videoButtons[i].FinishedDownload();
 					videoURLs[i] = null;
 				}
 			}

@@ -106,10 +106,15 @@ public class JobTests
 		{
 			app.Write("presets/preset.jpg", "p");
 			app.Write("cloud/gallery/Sample Owner/Beach_Trip/sea.jpg", "jpg");
-			string status = app.Start().Do("tap GalleryButton", "wait 5", "show");
+			string lost = app.Write("cloud/gallery/Sample Owner/Beach_Trip/wave.jpg", "jpg");
+			app.Start().Do("tap GalleryButton", "wait 1");
+			File.Delete(lost);
+			string status = app.Do("wait 4", "show");
 			Assert.True(File.Exists(Path.Combine(app.Data, "Gallery", "App Photos", "preset.jpg")));
 			Assert.Equal("jpg", File.ReadAllText(Path.Combine(app.Data, "Gallery", "Beach_Trip", "sea.jpg")));
-			Assert.Contains("GalleryStatus \"Download Progress of item 1 out of 1 is 100.00%\"", status);
+			// The failed download wrote nothing, so it is tried again next time.
+			Assert.False(File.Exists(Path.Combine(app.Data, "Gallery", "Beach_Trip", "wave.jpg")));
+			Assert.Contains("GalleryStatus \"Download Progress of item 2 out of 2 is 100.00%\"", status);
 			// The last photo was written before the albums were rebuilt, so its album shows it.
 			Assert.Contains(" texture sea alpha 1", status);
 			Assert.Contains("There are no new updates available at this time...", app.Start().Do("tap GalleryButton", "wait 1", "show"));
@@ -174,16 +179,26 @@ public class JobTests
 		{
 			app.Write("cloud/upload/clip.mp4", "video");
 			app.Write("cloud/upload/clip.mp4.txt", "A clip");
+			app.Write("cloud/upload/long.mp4", new string('v', 1 << 20));
+			string lost = app.Write("cloud/upload/lost.mp4", "lost");
+			app.Write("cloud/upload/notes.pdf", "notes");
 			app.Start().Do("tap VideosButton", "wait 0.5");
 			Assert.Contains("ChannelButton", app.Do("tap YoutubeButton", "show"));
 			string local = app.Do("tap VideosBackButton", "tap LocalButton", "wait 0.5", "show");
 			Assert.Contains("localVideo1/Button/Description \"A clip\"", local);
 			Assert.Contains("localVideo1/Button/DownloadIcon", local);
-			Assert.DoesNotContain("localVideo2", local);
+			Assert.DoesNotContain("localVideo5", local);
 			Assert.DoesNotContain("ChannelButton", local);
 			string file = Path.Combine(app.Data, "Videos", "clip.mp4");
-			Assert.Contains("Progress \"Play Video\"", app.Do("tap localVideo1/Button", "wait 0.5", "show"));
+			// The long download is still running when the clip's starts; each saves its own bytes.
+			Assert.Contains("Progress \"Play Video\"", app.Do("tap localVideo2/Button", "tap localVideo1/Button", "wait 1", "show"));
 			Assert.Equal("video", File.ReadAllText(file));
+			Assert.Equal(1 << 20, new FileInfo(Path.Combine(app.Data, "Videos", "long.mp4")).Length);
+			File.Delete(lost);
+			Assert.Contains("localVideo3/Button/DownloadIcon", app.Do("tap localVideo3/Button", "wait 0.5", "show"));
+			Assert.False(File.Exists(Path.Combine(app.Data, "Videos", "lost.mp4")));
+			app.Do("tap localVideo4/Button", "wait 0.5");
+			Assert.False(Of<VideoButton>("localVideo4/Button").IsDownloading);
 			app.Do("tap localVideo1/Button");
 			Assert.Contains("PlayFullScreenMovie " + app.Data + "/Videos/clip.mp4", Host.DeviceLog);
 			string deleted = app.Do("tap localVideo1/Button/Delete", "wait 0.5", "show");

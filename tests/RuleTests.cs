@@ -274,7 +274,8 @@ public class RuleTests
 	{
 		using (App app = new App().Start())
 		{
-			app.Do("tap GalleryButton", "wait 1");
+			// No photo has been saved yet, so there is no gallery folder to list.
+			Assert.DoesNotContain("DirectoryNotFoundException", app.Do("tap GalleryButton", "wait 1"));
 			PhotoLayoutSetter layout = OnPage<PhotoLayoutSetter>("Gallery");
 			UILabel status = App.Get<UILabel>(layout, "_galleryStatusLabel");
 			Assert.Equal("Albums for the user 'Sample Owner' do not exist.", status.text);
