@@ -8,6 +8,7 @@ public class GameItem : MonoBehaviour
 	[SerializeField]
 	private int				_itemID;
 	private bool			_isActive;
+	private string			_originalSpriteName;
 	
 	[SerializeField]
 	private TweenScale		_cardBG;
@@ -25,10 +26,18 @@ public class GameItem : MonoBehaviour
 		get { return _isActive; }
 	}
 	
+	/// <summary>
+	/// The face sprite, kept from Awake so it survives ChangeCardBG putting the back on.
+	/// </summary>
 	public string OriginalSpriteName()
 	{
+		return _originalSpriteName;
+	}
+	
+	private void Awake()
+	{
 		UISprite _currentSprite = GetComponent<UISprite>();
-		return _currentSprite.spriteName;
+		_originalSpriteName = _currentSprite.spriteName;
 	}
 	
 	public void SetTargetTransform(Transform targetTransform)

@@ -73,7 +73,8 @@ public class GameManager : MonoBehaviour
 		_currentPairedCount = 0; //reset score
 		
 		// Copies the bin's children into a list first, since reparenting them while indexing the
-		// bin would shift the indices.
+		// bin would shift the indices. The list is emptied of the last round's cards first.
+		_gameItemChildren.Clear();
 		for(int _i = 0; _i < _trashBin.childCount; _i++)
 		{
 			Transform _child = _trashBin.GetChild(_i);

@@ -124,7 +124,7 @@ public class RuleTests
 		Assert.Equal("Tue, 02 Jan 2024 10:00:00 GMT", first.ExactDate);
 		Assert.Equal("http://x/1", first.Link);
 		Assert.Equal(new[] { "http://x/a.jpg", "http://x/m.jpg" }, first.ImageUrls);
-		Assert.Equal("\n\nHe said \"hi\" - it's <b> ok\nnext", first.PlainTextDescription);
+		Assert.Equal("He said \"hi\" - it's <b> ok\nnext", first.PlainTextDescription);
 		Assert.Equal("", rss.Entries[1].PlainTextDescription);
 		Assert.Empty(rss.Entries[1].ImageUrls);
 

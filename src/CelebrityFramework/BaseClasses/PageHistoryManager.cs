@@ -186,6 +186,7 @@ namespace CelebrityFramework.BaseClasses
             GameObject prevPage = _pageHistory[_pageHistory.Count - 1].PageObject;
             string prevMessage = _pageHistory[_pageHistory.Count - 1].Message;
             _pageHistory.RemoveAt(_pageHistory.Count - 1);
+            _prevPage = prevPage;
 
             if (_pageHistory.Count == 0)
             {

@@ -169,9 +169,8 @@ namespace CelebrityFramework.BaseClasses
             pRaw = Regex.Replace(pRaw, @"<\s*p\s*>", "\n\n");
 
 
-            // The pattern is greedy, so it removes everything from the first "<!--" to the last
-            // "-->".
-            pRaw = string.Join(string.Empty, Regex.Split(pRaw, @"<!--[\S\s]+-->"));
+            // The pattern is lazy, so each comment is removed up to its own "-->".
+            pRaw = string.Join(string.Empty, Regex.Split(pRaw, @"<!--[\S\s]+?-->"));
             // Self-closing tags go first, then closing tags, then any remaining tags.
             pRaw = string.Join(string.Empty, Regex.Split(pRaw, @"<[^<>]*/>"));
             pRaw = string.Join(string.Empty, Regex.Split(pRaw, @"</[^<>]*>"));
@@ -193,13 +192,10 @@ namespace CelebrityFramework.BaseClasses
             pRaw = pRaw.Replace("&gt;", ">");
             pRaw = pRaw.Replace("&lt;", "<");
 
-            if (pRaw.Contains(@"\"))
-            {
-                pRaw = Regex.Replace(pRaw, @"^\s+", string.Empty);
-                pRaw = Regex.Replace(pRaw, @"\s+$", string.Empty);
-                pRaw = Regex.Replace(pRaw, @"[\t\v ]+", " ");
-                pRaw = Regex.Replace(pRaw, @"([\r\n|\n]{2,})", "\n\n");
-            }
+            pRaw = Regex.Replace(pRaw, @"^\s+", string.Empty);
+            pRaw = Regex.Replace(pRaw, @"\s+$", string.Empty);
+            pRaw = Regex.Replace(pRaw, @"[\t\v ]+", " ");
+            pRaw = Regex.Replace(pRaw, @"([\r\n|\n]{2,})", "\n\n");
             return pRaw;
         }
         

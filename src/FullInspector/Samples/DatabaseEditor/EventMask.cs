@@ -8,9 +8,9 @@ using UnityEngine;
 namespace FullInspector.Samples.DatabaseEditor {
     [FlagsAttribute]
     public enum EventMask {
-        EventA,
-        EventB,
-        EventC
+        EventA = 1,
+        EventB = 2,
+        EventC = 4
     }
 }
 
