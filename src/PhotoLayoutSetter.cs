@@ -305,9 +305,10 @@ public class PhotoLayoutSetter : BaseBehavior<FullSerializerSerializer> {
 	}
 	
 	private string[] GallerySubDirectories() {
+		string gallery = string.Format("{0}{1}", PathHelper.Path, GalleryFolder);
 		// Before the first photo is saved there is no gallery folder, and so no album.
-		if(!Directory.Exists(string.Format("{0}{1}", PathHelper.Path, GalleryFolder))) return new string[0];
-		return Directory.GetDirectories( string.Format("{0}{1}", PathHelper.Path, GalleryFolder) );	
+		if(!Directory.Exists(gallery)) return new string[0];
+		return Directory.GetDirectories( gallery );	
 	}
 	
 	/// <summary>

@@ -307,7 +307,7 @@ public class VideoManager : MonoBehaviour {
 		}
 		
 		
-		if (file.type == UploadFileType.VIDEO && www.isDone && www.error == null) {
+		if (www.isDone && www.error == null) {
 			
 			SaveFile (www, file);
 			Debug.Log ("Download Finished.");
