@@ -16,7 +16,7 @@ public class AndroidPushNotification : MonoBehaviour
 	public const string UnityRegistrationMethod =
 		"StoreDeviceId"; // we are making a call back to the method StoreDeviceId when the registration is done. This must not change as our plugin is expecting the same. this can be final
 
-	private AndroidJavaObject testobj;
+	private AndroidJavaObject pushService;
 	private AndroidJavaObject playerActivityContext;
 
 	private string message = "No Message yet";
@@ -54,9 +54,9 @@ public class AndroidPushNotification : MonoBehaviour
 			using(AndroidJavaClass jc = new AndroidJavaClass("com.shephertz.app42.android.pushservice.App42PushService")){
 			    if (jc != null)
 			    {  
-					testobj = jc.CallStatic<AndroidJavaObject>("instance", playerActivityContext);
-				    testobj.Call("setProjectNo", pluginParams);
-				    testobj.Call("registerForNotification", unityParams);
+					pushService = jc.CallStatic<AndroidJavaObject>("instance", playerActivityContext);
+				    pushService.Call("setProjectNo", pluginParams);
+				    pushService.Call("registerForNotification", unityParams);
 				}
 			}    
 		}
@@ -76,9 +76,9 @@ public class AndroidPushNotification : MonoBehaviour
 				
 			    if (jc != null)
 			    {
-					testobj = jc.CallStatic<AndroidJavaObject>("instance", playerActivityContext);
+					pushService = jc.CallStatic<AndroidJavaObject>("instance", playerActivityContext);
 					
-				    testobj.Call("getLastMessage");
+				    pushService.Call("getLastMessage");
 				}
 			}    
 		}

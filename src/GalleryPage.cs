@@ -29,7 +29,7 @@ public class GalleryPage : Singleton<GalleryPage> {
 	[SerializeField]
 	private string[] _galleryTitle;
 	
-	private bool onThumbPageState;
+	private bool _setScrollViewBackOrigin;
 	private List<ThumbnailPhoto> _thumbnailPhotosOfCurrentAlbum = new List<ThumbnailPhoto>();
 	
 	/// <summary>
@@ -48,8 +48,8 @@ public class GalleryPage : Singleton<GalleryPage> {
 
 	//################################################## ACCESSOR METHODS
 	public bool IsSetScrollViewBackOrigin {
-		get { return onThumbPageState; }
-		set { onThumbPageState = value; }
+		get { return _setScrollViewBackOrigin; }
+		set { _setScrollViewBackOrigin = value; }
 	}
 	
 	public void AddThumbnailPhoto(ThumbnailPhoto newThumbnailPhoto) {
@@ -104,7 +104,7 @@ public class GalleryPage : Singleton<GalleryPage> {
 			OnChangePageState(GalleryPageState.AlbumsPage);
 			// Set after the change so the next switch to horizontal movement resets the thumbnail
 			// panel position.
-			onThumbPageState = true;
+			_setScrollViewBackOrigin = true;
 		}
 	}
 	
@@ -148,8 +148,8 @@ public class GalleryPage : Singleton<GalleryPage> {
 			GalleryBackButtonState(true);
 			
 			GalleryTitleState(true);
-			// Movement is set after the panel is shown. With onThumbPageState set, this also moves
-			// the panel back to zero.
+			// Movement is set after the panel is shown. With _setScrollViewBackOrigin set, this also
+			// moves the panel back to zero.
 			GalleryPage.Instance.SetAlbumsMovement(UIScrollView.Movement.Horizontal);
 			MenuHider.Instance.HideMenu();
 		
@@ -206,7 +206,7 @@ public class GalleryPage : Singleton<GalleryPage> {
 			// single photo is shown.
 			thumbnailPhotosViewer.customMovement = new Vector2(0,0);
 		} else if(thumbnailPhotosViewer.movement == UIScrollView.Movement.Horizontal) {
-			if(onThumbPageState)
+			if(_setScrollViewBackOrigin)
 				_thumbnailPhotosPanel.transform.localPosition = Vector3.zero;
 		}
 	}

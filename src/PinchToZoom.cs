@@ -38,11 +38,11 @@ public class PinchToZoom : MonoBehaviour {
 			
 			
 			float prevTouchDeltaMag = (t1PrevPos - t2PrevPos).magnitude;
-			float touchTouchDeltaMag = (t1.position - t2.position).magnitude;
+			float touchDeltaMag = (t1.position - t2.position).magnitude;
 			
 			// Positive when the fingers move closer (zoom out) and negative when they spread (zoom
 			// in).
-			float distanceDiff = prevTouchDeltaMag - touchTouchDeltaMag;
+			float distanceDiff = prevTouchDeltaMag - touchDeltaMag;
 			
 			Vector3 scale = new Vector3(1.0f, 1.0f, _myTrans.position.z);
 			// Growth is time-scaled: at 60 fps each moved frame adds about 5/60 ≈ 0.083 to the

@@ -85,13 +85,13 @@ public class VideoManager : MonoBehaviour {
 	/// <summary>
 	/// The counter gives each button a distinct name: localVideo1, localVideo2, and so on.
 	/// </summary>
-	int i = 0;
+	int _buttonCount = 0;
 	public void CreateNewButton(Upload.File file)
 	{
-		i++;
+		_buttonCount++;
 		GameObject newButton = NGUITools.AddChild(_localVideoButtonsTable.gameObject, _localVideoButtonPrefab);
 		newButton.transform.parent = _localVideoButtonsTable.transform;
-		newButton.name = "localVideo"+i;
+		newButton.name = "localVideo"+_buttonCount;
 
 		VideoButton vidButton = newButton.GetComponentInChildren<VideoButton>();
 		vidButton.Initialize(file);

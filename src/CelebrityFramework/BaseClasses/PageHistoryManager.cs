@@ -81,13 +81,13 @@ namespace CelebrityFramework.BaseClasses
         {
             _pageHistory.Clear();
         }
-        public static void SetOnPageChangeCallback(OnPageChangeCallback b)
+        public static void SetOnPageChangeCallback(OnPageChangeCallback callback)
         {
-            _onPageChangeCallback += b;
+            _onPageChangeCallback += callback;
         }
-        public static void UnsetOnPageChangeCallback(OnPageChangeCallback b)
+        public static void UnsetOnPageChangeCallback(OnPageChangeCallback callback)
         {
-            _onPageChangeCallback -= b;
+            _onPageChangeCallback -= callback;
         }
 
 

@@ -48,8 +48,8 @@ namespace CelebrityFramework.BaseClasses
                 return;
             }
 
-            XmlNodeList titleList = xmld.SelectNodes("/rss/channel/item");
-            if (titleList.Count == 0)
+            XmlNodeList itemList = xmld.SelectNodes("/rss/channel/item");
+            if (itemList.Count == 0)
             {
                 _initialized = true;
                 return;
@@ -65,7 +65,7 @@ namespace CelebrityFramework.BaseClasses
 
             // For example, max 10 with 25 items gives 10 entries, and max 50 with 25 items gives
             // 25.
-            int numOfEntriesToTake = Mathf.Min(_maxEntriesToShow, titleList.Count);
+            int numOfEntriesToTake = Mathf.Min(_maxEntriesToShow, itemList.Count);
 
             _entries = new Rss.RssEntry[numOfEntriesToTake];
 

@@ -35,11 +35,11 @@ namespace CelebrityFramework.NGUIExtensions.Advertisements
             int botY = (int)UICamera.mainCamera.WorldToScreenPoint(bounds.max).y;
 
             int leftX = (int)UICamera.mainCamera.WorldToScreenPoint(bounds.min).x;
-            int rigX = (int)UICamera.mainCamera.WorldToScreenPoint(bounds.max).x;
+            int rightX = (int)UICamera.mainCamera.WorldToScreenPoint(bounds.max).x;
 
             // The banner size is in screen pixels, e.g. bounds running from x 100 to x 740 give a
             // width of 640.
-            MoPubAndroid.SetBannerSize((rigX - leftX), (botY - topY));
+            MoPubAndroid.SetBannerSize((rightX - leftX), (botY - topY));
         }
 
         private void OnAdLoadedListener()
