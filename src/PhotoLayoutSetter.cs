@@ -315,9 +315,8 @@ public class PhotoLayoutSetter : BaseBehavior<FullSerializerSerializer> {
 	/// Drops the parent path plus one separator, so "/data/Gallery/Tour" gives "Tour".
 	/// </summary>
 	private string SubDirectoryName(string path) {
-		char[] parentPath = Directory.GetParent(path).ToString().ToCharArray();
-		string subDirPath = path.Substring(parentPath.Length + 1);
-		return subDirPath;
+		string parentPath = Directory.GetParent(path).ToString();
+		return path.Substring(parentPath.Length + 1);
 	}
 	
 	

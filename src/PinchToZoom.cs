@@ -96,7 +96,6 @@ public class PinchToZoom : MonoBehaviour {
 	}
 	
 	private void TweenPhotoTransformBack() {
-		Transform parent = GameObject.FindGameObjectWithTag("ThumbnailPhotosParent").transform;
 		transform.parent = _thumbnailPhotosParent;
 	}
 

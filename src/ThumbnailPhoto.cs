@@ -173,7 +173,6 @@ public class ThumbnailPhoto : MonoBehaviour {
 	
 	private void TweenPhotoTransformBack() {
 		GalleryPage.Instance.IsSetScrollViewBackOrigin = false;
-		Transform parent = GameObject.FindGameObjectWithTag("ThumbnailPhotosParent").transform;
 		transform.parent = thumbnailPhotosParent;
 		// _defaultPosition is local to the thumbnail parent, so reparenting must happen before
 		// this tween.

@@ -55,14 +55,6 @@ namespace CelebrityFramework.BaseClasses
                 return;
             }
 
-            XmlNodeList mtitles = xmld.SelectNodes("/rss/channel/item/title");
-            XmlNodeList mdescs = xmld.SelectNodes("/rss/channel/item/description");
-            XmlNodeList mlinks = xmld.SelectNodes("/rss/channel/item/link");
-            XmlNodeList mdates = xmld.SelectNodes("/rss/channel/item/pubDate");
-            XmlNodeList mmedias = xmld.SelectNodes("/rss/channel/item/media");
-
-
-
             // For example, max 10 with 25 items gives 10 entries, and max 50 with 25 items gives
             // 25.
             int numOfEntriesToTake = Mathf.Min(_maxEntriesToShow, itemList.Count);
@@ -71,7 +63,7 @@ namespace CelebrityFramework.BaseClasses
 
            
 			int entryCounter = 0;
-            foreach (XmlNode xNode in xmld.SelectNodes("/rss/channel/item"))
+            foreach (XmlNode xNode in itemList)
             {
                 if (entryCounter >= _entries.Length)
                 {
