@@ -75,7 +75,7 @@ public class GridNavigationManager : BaseBehavior {
 	}
 	
 	public void ToStartingPage() {
-		CenterTargetPage(0);
+		CenterTargetPage(PAGE_LIST_START);
 	}
 	
 	public void ToNextPage() {
@@ -147,10 +147,10 @@ public class GridNavigationManager : BaseBehavior {
 		
 		try {
 			int currentPageIndex = _gridPages.IndexOf(currentPage.transform);
-			if(currentPageIndex == 0) { //first index
+			if(currentPageIndex == PAGE_LIST_START) { //first index
 				depthFront = BG_FRONT_DEPTH;
 				depthEnd = 2;
-			} else if(currentPageIndex == _gridPages.Count-1) { //last index
+			} else if(currentPageIndex == _gridPages.Count - LIST_OFFSET) { //last index
 				depthFront = BG_BACK_DEPTH;
 				depthEnd = 1;
 			} else {

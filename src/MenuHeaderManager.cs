@@ -59,22 +59,22 @@ public class MenuHeaderManager
 
 	public void ShowLabel()
 	{
-		_labelTween.Play(false);
+		_labelTween.Play(SHOW);
 	}
 
 	public void HideLabel()
 	{
-		_labelTween.Play(true);
+		_labelTween.Play(HIDE);
 	}
 
 	public void HideHeader()
 	{
-		_labelTween.Play(true);
+		_labelTween.Play(HIDE);
 	}
 
 	public void ShowHeader()
 	{
-		_labelTween.Play(false);
+		_labelTween.Play(SHOW);
 	}
 
 	private void Start()
