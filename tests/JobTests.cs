@@ -1,4 +1,4 @@
-// One test per job of /work/shared/JOBS.md: the app started as the example starts it and driven by the user's commands.
+// One test per job the app does: the app started as the example starts it and driven by the user's commands.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -18,7 +18,7 @@ public class JobTests
 	static T Of<T>(string path) where T : Component { return Player.Find(path).GetComponent<T>(); }
 
 	[Fact]
-	public void Job01_StartShowsHomePage()
+	public void StartShowsHomePage()
 	{
 		using (App app = new App().Start())
 		{
@@ -46,7 +46,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job02_NavigationFollowsHistory()
+	public void NavigationFollowsHistory()
 	{
 		using (App app = new App().Start())
 		{
@@ -67,7 +67,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job03_MenuHidesAndWebViewFollows()
+	public void MenuHidesAndWebViewFollows()
 	{
 		using (App app = new App().Start())
 		{
@@ -83,7 +83,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job04_HeaderLabelFollowsPages()
+	public void HeaderLabelFollowsPages()
 	{
 		using (App app = new App().Start())
 		{
@@ -100,7 +100,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job05_GalleryDownloadsNewPhotos()
+	public void GalleryDownloadsNewPhotos()
 	{
 		using (App app = new App())
 		{
@@ -122,7 +122,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job06_GalleryBrowsesAlbums()
+	public void GalleryBrowsesAlbums()
 	{
 		using (App app = new App())
 		{
@@ -148,7 +148,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job07_GalleryZoomsPhoto()
+	public void GalleryZoomsPhoto()
 	{
 		using (App app = new App())
 		{
@@ -173,7 +173,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job08_VideosDownloadPlayDelete()
+	public void VideosDownloadPlayDelete()
 	{
 		using (App app = new App())
 		{
@@ -208,7 +208,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job09_NewsFeedBecomesEntries()
+	public void NewsFeedBecomesEntries()
 	{
 		using (App app = new App())
 		{
@@ -229,7 +229,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job10_MemoryGameRoundAndRestart()
+	public void MemoryGameRoundAndRestart()
 	{
 		using (App app = new App().Start())
 		{
@@ -259,7 +259,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job11_PagedGridNavigates()
+	public void PagedGridNavigates()
 	{
 		using (App app = new App().Start())
 		{
@@ -281,7 +281,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job12_SoundsPlayThroughOneSource()
+	public void SoundsPlayThroughOneSource()
 	{
 		using (App app = new App().Start())
 		{
@@ -297,7 +297,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job13_LinksOpenTheirAddress()
+	public void LinksOpenTheirAddress()
 	{
 		using (App app = new App().Start())
 		{
@@ -307,7 +307,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job14_TiltScrollsToolbar()
+	public void TiltScrollsToolbar()
 	{
 		using (App app = new App().Start())
 		{
@@ -321,7 +321,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job15_PushNotificationsReachDevice()
+	public void PushNotificationsReachDevice()
 	{
 		using (App app = new App())
 		{
@@ -340,7 +340,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job16_BannerSizedAndRequestedAgain()
+	public void BannerSizedAndRequestedAgain()
 	{
 		using (App app = new App())
 		{
@@ -355,7 +355,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job17_PinchSampleScalesInSteps()
+	public void PinchSampleScalesInSteps()
 	{
 		using (App app = new App().Start())
 		{
@@ -392,7 +392,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job18_ProtoBufRoundTripsVectorsAndUnityObjects()
+	public void ProtoBufRoundTripsVectorsAndUnityObjects()
 	{
 		RuntimeTypeModel model = RuntimeTypeModel.Create();
 		new VectorModelWorker().Work(model);
